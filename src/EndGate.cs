@@ -20,8 +20,6 @@ public class EndGate : MonoBehaviour
         if (other.gameObject.CompareTag("Player") && gameManager.keyCollectibleCount == 2)
         {
             leaveScreen.SetActive(true);
-            // This flag is never cleared on exit, so once set, E later loads the end scene from
-            // anywhere.
             allKeysCollected = true;
         }
         else if (other.gameObject.CompareTag("Player") && gameManager.keyCollectibleCount <2)
@@ -35,9 +33,10 @@ public class EndGate : MonoBehaviour
     //Where the deactivation kicks in.
     private void OnTriggerExit(Collider other)
     {
-        // Runs for any collider leaving, not only the player, and hides both prompts.
+        // Runs for any collider leaving, not only the player; hides both prompts and disarms E.
         needKeyScreen.SetActive(false);
         leaveScreen.SetActive(false);
+        allKeysCollected = false;
     }
     private void FinishGame()
     {

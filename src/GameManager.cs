@@ -42,9 +42,10 @@ public class GameManager : MonoBehaviour
     }
     public void ResetCollectible()
     {
-        // Both counts return to zero before each new run; gameOver is not reset here.
+        // Both counts return to zero and the run starts not caught.
         keyCollectibleCount = 0;
         collectibleCount= 0;
+        gameOver = false;
     }
     public bool gameOver;
     public bool gamePaused;

@@ -12,6 +12,7 @@ public class JobTests
 {
     const string ToLevel = "click MenuManager.StartGame";
     static readonly string[] BothKeys = { "enter Player Key1", "key E", "enter Player Key2", "key E" };
+    static readonly string[] ThroughTheGate = [.. BothKeys, "enter Player EndGate", "key E"];
     readonly Runner runner = new Runner();
 
     static GameManager Manager => GameManager.Instance;
@@ -148,7 +149,7 @@ public class JobTests
         Play(ToLevel);
         for (int i = 1; i <= collected; i++)
             Play($"enter Player Collectible{i}", "key E");
-        Play(caught ? new[] { "hit Player Enemy" } : BothKeys.Append("enter Player EndGate").Append("key E").ToArray());
+        Play(caught ? new[] { "hit Player Enemy" } : ThroughTheGate);
         for (int i = 0; i < 4; i++)
             Assert.Equal(i == newspaper, Shown("Newspaper" + i));
         Play("click EndScreen.MainMenu");
@@ -267,5 +268,24 @@ public class JobTests
         Assert.Equal(1, Manager.collectibleCount);
         Play(ToLevel);
         Assert.Equal(0, Manager.collectibleCount);
+    }
+
+    [Fact]
+    public void ANewRunAfterBeingCaughtStartsNotCaught()
+    {
+        Play(ToLevel, "hit Player Enemy", "click EndScreen.MainMenu", ToLevel);
+        Play(ThroughTheGate);
+        Assert.False(Manager.gameOver);
+        Assert.True(Shown("Newspaper3"));
+    }
+
+    [Fact]
+    public void WalkingOffTheGateLeavesEToOtherPlaces()
+    {
+        Play(ToLevel);
+        Play(BothKeys);
+        Play("enter Player EndGate", "leave Player EndGate", "enter Player Collectible1", "key E");
+        Assert.Equal(1, Engine.sceneIndex);
+        Assert.Equal(1, Manager.collectibleCount);
     }
 }
