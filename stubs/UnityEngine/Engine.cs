@@ -24,6 +24,7 @@ namespace UnityEngine
             timers.Clear();
             Input.axes.Clear();
             Input.tapped.Clear();
+            // Two frames with no taps leave no key down or up.
             Input.NextFrame();
             Input.NextFrame();
             Time.timeScale = 1;

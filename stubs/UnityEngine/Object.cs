@@ -31,14 +31,8 @@ namespace UnityEngine
             return clone;
         }
 
-        // Takes the object out of the scene at once.
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject gameObject)
-                gameObject.LeaveScene();
-            else if (obj is Component component)
-                component.gameObject.components.Remove(component);
-        }
+        // Takes the object out of the scene at once; src/ destroys only game objects.
+        public static void Destroy(Object obj) => (obj as GameObject)?.LeaveScene();
 
         public static void DontDestroyOnLoad(Object target)
         {
