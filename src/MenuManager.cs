@@ -6,9 +6,8 @@ public class MenuManager : MonoBehaviour
     // Start is called before the first frame update
     private void Start()
     {
-        // Finds the manager by name; with the singleton only the kept instance survives.
-        gameManager = GameObject.Find("GameManager")
-            .GetComponent<GameManager>();
+        // The kept manager: by name, the menu's duplicate could be found before it is destroyed.
+        gameManager = GameManager.Instance;
     }
     // Update is called once per frame
     private void Update()
