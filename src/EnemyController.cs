@@ -86,6 +86,8 @@ public class EnemyController : MonoBehaviour
             {
                 searching = false;
                 soundHeard = false;
+                timerActive = false;
+                searchTimer = 7;
             }
         }
     }
