@@ -6,7 +6,7 @@ public class MenuManager : MonoBehaviour
     // Start is called before the first frame update
     private void Start()
     {
-        // The kept manager: by name, the menu's duplicate could be found before it is destroyed.
+        // The singleton kept across scenes, whose counts persist between runs.
         gameManager = GameManager.Instance;
     }
     // Update is called once per frame
